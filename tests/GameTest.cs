@@ -32,5 +32,7 @@ public abstract class GameTest
 
     protected static string Sprite => Player.GetComponent<SpriteRenderer>().sprite?.name ?? "";
 
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.001f, $"expected {expected}, got {actual}");
+
     protected static int Posted(string sound) => AkSoundEngine.posted.Count(s => s == sound);
 }
