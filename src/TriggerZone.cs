@@ -39,9 +39,9 @@ public class TriggerZone : MonoBehaviour
               camera.orthographicSize = (zoomValue + (endZoom));
               sceneSwitcher.NextScene();
             }
+            // Only this component is destroyed, once the player has entered, so the zone acts
+            // once; other colliders pass through it.
+            Destroy(this);
         }
-        // Only this component is destroyed, after the first collider of any tag enters, so the
-        // zone acts once.
-        Destroy(this);
     }
 }
