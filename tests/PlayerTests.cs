@@ -25,7 +25,7 @@ public class PlayerTests : GameTest
         Assert.Equal(5, Player.GetComponent<Rigidbody2D>().velocity.x);
         Assert.False(Player.GetComponent<SpriteRenderer>().flipX);
         Assert.Equal(AnimationSequence.AnimationType.Run, Player.GetComponent<CharacterAnimator>().getActiveSequenceType());
-        Assert.StartsWith("Run", Sprite);
+        Assert.StartsWith("Run", SpriteName);
         Assert.True(Posted("footstep") > 0);
 
         Play("10 LeftArrow");
@@ -35,7 +35,7 @@ public class PlayerTests : GameTest
         Play("30");
         Assert.InRange(Player.GetComponent<Rigidbody2D>().velocity.x, -0.01f, 0);
         Assert.Equal(AnimationSequence.AnimationType.Idle, Player.GetComponent<CharacterAnimator>().getActiveSequenceType());
-        Assert.StartsWith("Idle", Sprite);
+        Assert.StartsWith("Idle", SpriteName);
     }
 
     [Fact]

@@ -125,4 +125,14 @@ public class TombstoneTests : GameTest
         Assert.Equal(1, Posted("tombPickup"));
         Assert.Equal(PlayerAt, Stone.transform.position);
     }
+
+    [Fact]
+    public void AStoneThatLandsOnThePlayerIsPickedUpAtOnce()
+    {
+        // Aimed at the ledge at the player's feet: the player overlapped the stone all along.
+        Play("1 Mouse1 @430,158", "20");
+        Assert.Equal(1, Posted("tombLand"));
+        Assert.Equal(1, Posted("tombPickup"));
+        Assert.Equal(Tombstone.State.OnPlayer, Stone.myState);
+    }
 }

@@ -72,7 +72,7 @@ namespace UnityEngine
             }
             if (SceneManager.pending >= 0)
             {
-                objects.ToArray().ToList().ForEach(Kill);
+                Array.ForEach(objects.ToArray(), Kill);
                 SceneManager.active = SceneManager.pending;
                 SceneManager.pending = -1;
                 SceneManager.loader(SceneManager.active);
@@ -122,8 +122,8 @@ namespace UnityEngine
             }
             if (o is GameObject g)
             {
-                objects.Where(x => x.transform.parent == g.transform).ToList().ForEach(Kill);
-                g.components.ToArray().ToList().ForEach(Kill);
+                Array.ForEach(objects.Where(x => x.transform.parent == g.transform).ToArray(), Kill);
+                Array.ForEach(g.components.ToArray(), Kill);
                 objects.Remove(g);
             }
             else if (o is Component c)
