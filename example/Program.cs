@@ -77,12 +77,13 @@ public static class Program
     {
         PlayerController player = Object.FindObjectOfType<PlayerController>();
         CharacterAnimator animator = player.GetComponent<CharacterAnimator>();
+        SpriteRenderer renderer = player.GetComponent<SpriteRenderer>();
         Tombstone stone = Object.FindObjectOfType<Tombstone>();
         SoulBall ball = Object.FindObjectOfType<SoulBall>();
         Camera camera = Object.FindObjectOfType<Camera>();
         return $"t {Time.time:F2} | scene {SceneManager.GetActiveScene().buildIndex} | player {(Vector2)player.transform.position} {player.myState}"
-            + $" grounded {player.grounded} | anim {animator.getActiveSequenceType()} {player.GetComponent<SpriteRenderer>().sprite?.name ?? "-"}"
-            + $" flipX {player.GetComponent<SpriteRenderer>().flipX} | stone {stone.myState} {(Vector2)stone.transform.position}"
+            + $" grounded {player.grounded} | anim {animator.getActiveSequenceType()} {renderer.sprite?.name ?? "-"}"
+            + $" flipX {renderer.flipX} | stone {stone.myState} {(Vector2)stone.transform.position}"
             + $" | ball {(ball == null ? "-" : ((Vector2)ball.transform.position).ToString())} | camera {camera.transform.position} size {camera.orthographicSize}";
     }
 }

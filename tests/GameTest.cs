@@ -30,6 +30,8 @@ public abstract class GameTest
 
     protected static Vector3 PlayerAt => Player.transform.position;
 
+    protected static AnimationSequence.AnimationType Animation => Player.GetComponent<CharacterAnimator>().getActiveSequenceType();
+
     protected static string SpriteName => Player.GetComponent<SpriteRenderer>().sprite?.name ?? "";
 
     protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.001f, $"expected {expected}, got {actual}");

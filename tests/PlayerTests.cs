@@ -24,7 +24,7 @@ public class PlayerTests : GameTest
         Play("20 D");
         Assert.Equal(5, Player.GetComponent<Rigidbody2D>().velocity.x);
         Assert.False(Player.GetComponent<SpriteRenderer>().flipX);
-        Assert.Equal(AnimationSequence.AnimationType.Run, Player.GetComponent<CharacterAnimator>().getActiveSequenceType());
+        Assert.Equal(AnimationSequence.AnimationType.Run, Animation);
         Assert.StartsWith("Run", SpriteName);
         Assert.True(Posted("footstep") > 0);
 
@@ -34,7 +34,7 @@ public class PlayerTests : GameTest
 
         Play("30");
         Assert.InRange(Player.GetComponent<Rigidbody2D>().velocity.x, -0.01f, 0);
-        Assert.Equal(AnimationSequence.AnimationType.Idle, Player.GetComponent<CharacterAnimator>().getActiveSequenceType());
+        Assert.Equal(AnimationSequence.AnimationType.Idle, Animation);
         Assert.StartsWith("Idle", SpriteName);
     }
 

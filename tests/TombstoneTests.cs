@@ -5,8 +5,6 @@ public class TombstoneTests : GameTest
 {
     static Tombstone Stone => Find<Tombstone>();
 
-    static AnimationSequence.AnimationType Animation => Player.GetComponent<CharacterAnimator>().getActiveSequenceType();
-
     // From the ledge's edge, aimed down at the lower floor.
     static void ThrowDownFromTheLedge() => Play("19 D", "30", "1 Mouse1 @430,158");
 
