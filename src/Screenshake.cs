@@ -18,6 +18,7 @@ public class Screenshake : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
         #endregion
 

@@ -59,8 +59,8 @@ public class SoulBall : MonoBehaviour
             y = y > maxDistanceFromLinearPath ? maxDistanceFromLinearPath : y;
             y = y < -maxDistanceFromLinearPath ? -maxDistanceFromLinearPath : y;
 
-            // Once the ball is within 2 units of the end, shrinkTimer falls, which pulls the
-            // target offset toward the straight path.
+            // Once the ball is within 2 units of the end, shrinkTimer falls to 0, which pulls the
+            // target offset onto the straight path.
             x *= shrinkTimer;
             y *= shrinkTimer;
 
@@ -75,7 +75,7 @@ public class SoulBall : MonoBehaviour
             //StartMovingBackTowardsLerp
             if (Vector3.Distance(transform.position, end) < 2)
             {
-                shrinkTimer -= Time.deltaTime;
+                shrinkTimer = shrinkTimer > Time.deltaTime ? shrinkTimer - Time.deltaTime : 0;
             }
 
 

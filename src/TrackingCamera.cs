@@ -38,7 +38,7 @@ public class TrackingCamera : MonoBehaviour
             this.transform.position = player.transform.position + cameraOffset;
         }else if (player.GetComponent<PlayerController>().myState == PlayerController.PlayerState.spiritBall)
         {
-            GameObject ball = FindObjectOfType<SoulBall>().gameObject;
+            SoulBall ball = FindObjectOfType<SoulBall>();
             if (ball != null)
             {
                 this.transform.position = ball.transform.position + cameraOffset;

@@ -16,6 +16,12 @@ public class PlayerTests : GameTest
         Camera camera = Find<Camera>();
         Assert.Equal(new Vector3(0, 5, -10), camera.transform.position);
         Assert.Equal(5, camera.orthographicSize);
+
+        // A second Screenshake removes itself and leaves the camera under the first.
+        new GameObject("Screenshake").AddComponent<Screenshake>();
+        Play("1");
+        Assert.NotNull(Find<Camera>());
+        Assert.Equal(Screenshake.INSTANCE.transform, camera.transform.parent);
     }
 
     [Fact]

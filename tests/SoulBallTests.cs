@@ -65,6 +65,13 @@ public class SoulBallTests : GameTest
 
         Play("90", "20 A");
         Near(PlayerAt + offset, Find<Camera>().transform.position);
+
+        // While the player is a ball and no ball exists, the camera stays where it is.
+        Play("1 Mouse1 @440,200", "60", "1 Mouse1");
+        Vector3 at = Find<Camera>().transform.position;
+        Object.Destroy(Ball.gameObject);
+        Play("2");
+        Assert.Equal(at, Find<Camera>().transform.position);
     }
 
     [Fact]
