@@ -139,7 +139,6 @@ namespace UnityEngine
             }
 
             HashSet<(BoxCollider2D, BoxCollider2D)> now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-            boxes = Engine.Live<BoxCollider2D>();
             for (int i = 0; i < boxes.Length; i++)
             {
                 for (int j = i + 1; j < boxes.Length; j++)
