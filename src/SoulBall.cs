@@ -95,14 +95,14 @@ public class SoulBall : MonoBehaviour
         //Hitting wall
         if(collision.gameObject.layer == 8)
         {
-            Object.FindObjectOfType<PlayerController>().SoulBallFailed();
+            FindObjectOfType<PlayerController>().SoulBallFailed();
             AkSoundEngine.PostEvent("tombFail", this.gameObject);
             Destroy(this.gameObject);
         }
         //Hitting Tombstone
         if(collision.tag == "Tombstone")
         {
-            Object.FindObjectOfType<PlayerController>().TeleportToTombstone();
+            FindObjectOfType<PlayerController>().TeleportToTombstone();
             Destroy(this.gameObject);
         }
     }
