@@ -36,7 +36,7 @@ public class TriggerZone : MonoBehaviour
             {
               // The end zone sets size zoomValue + endZoom, e.g. 5 + 3 gives 8, before loading the
               // next scene.
-              camera.orthographicSize = (zoomValue + (endZoom));
+              camera.orthographicSize = zoomValue + endZoom;
               sceneSwitcher.NextScene();
             }
             // Only this component is destroyed, once the player has entered, so the zone acts
