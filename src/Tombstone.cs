@@ -162,7 +162,7 @@ public class Tombstone : MonoBehaviour
             Screenshake.INSTANCE.Shake(0.09f,0.15f);
             myState = State.Stationary;
             // Turns its right axis straight up (90°) once landed.
-            transform.rotation = AngleInfo.INSTANCE.GetAngleBetween(_hit.point, _hit.point + new Vector2(0, 1));
+            transform.rotation = AngleInfo.INSTANCE.GetAngleBetween(_hit.point, _hit.point + Vector2.up);
         }
         else
         {
